@@ -1,0 +1,7 @@
+namespace ixsator.Models
+{
+    public class AssistantModel
+    {
+        public string title { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ixsator.Models
+{
+    public class DocumentsModel
+    {
+        public string title { get; set; }
+    }
+}

@@ -1,0 +1,97 @@
+using ixsator.Api;
+using ixsator.Common;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace ixsator.Tests
+{
+    /// <summary>
+    /// MagicChatStream 对着测试自己在 127.0.0.1 上开的服务
+    /// </summary>
+    public class StreamTests
+    {
+        /// <summary>
+        /// 以 status 回答一次请求，回复分两次写出，中间停一下
+        /// </summary>
+        static async Task<List<string>> StreamFrom(int status, byte[] first, byte[] rest)
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            var serving = Task.Run(async () =>
+            {
+                var context = await listener.GetContextAsync();
+                context.Response.StatusCode = status;
+                context.Response.SendChunked = true;
+                await context.Response.OutputStream.WriteAsync(first);
+                await context.Response.OutputStream.FlushAsync();
+                await Task.Delay(200);
+                await context.Response.OutputStream.WriteAsync(rest);
+                context.Response.Close();
+            });
+
+            var pieces = new List<string>();
+            MyEventHandler handler = pieces.Add;
+            var baseUrl = APP.BaseUrl;
+            APP.BaseUrl = $"http://127.0.0.1:{port}/";
+            Request.MyEvent1038 += handler;
+            try
+            {
+                await RequestApi.MagicChatStream(new JObject { { "conditions", new JArray("中文") }, { "promptId", "71" } });
+                await serving;
+            }
+            finally
+            {
+                Request.MyEvent1038 -= handler;
+                APP.BaseUrl = baseUrl;
+                listener.Stop();
+            }
+            return pieces;
+        }
+
+        [Fact]
+        public async Task CharacterSplitBetweenPiecesArrivesWhole()
+        {
+            var bytes = Encoding.UTF8.GetBytes("你好世界");
+
+            // "你" 占 3 个字节，第 4 个字节把 "好" 拆开
+            var pieces = await StreamFrom(200, bytes[..4], bytes[4..]);
+
+            Assert.Equal(2, pieces.Count);
+            Assert.Equal("你好世界", string.Concat(pieces));
+        }
+
+        [Fact]
+        public async Task FailedCallRaisesNothing()
+        {
+            var error = await StreamFrom(500, Encoding.UTF8.GetBytes("出错"), Encoding.UTF8.GetBytes("了"));
+            Assert.Empty(error);
+
+            var pieces = new List<string>();
+            MyEventHandler handler = pieces.Add;
+            var baseUrl = APP.BaseUrl;
+            APP.BaseUrl = "http://localhost:1/";
+            Request.MyEvent1038 += handler;
+            try
+            {
+                await RequestApi.MagicChatStream(new JObject { { "content", "梦见大海" } });
+            }
+            finally
+            {
+                Request.MyEvent1038 -= handler;
+                APP.BaseUrl = baseUrl;
+            }
+            Assert.Empty(pieces);
+        }
+    }
+}
