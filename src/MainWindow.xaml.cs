@@ -306,7 +306,7 @@ namespace ixsator
         public void LoginOut(object sender, RoutedEventArgs e)
         {
             UserInfo.UpdateSettingString("userid", "");
-            UserInfo.UpdateSettingString("vipStatus", "");
+            UserInfo.UpdateSettingString("vipstatus", "");
             UserInfo.UpdateSettingString("vipendtime", "");
             UserInfo.UpdateSettingString("userName", "");
             UserInfo.UpdateSettingString("userImage", "");

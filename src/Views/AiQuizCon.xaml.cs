@@ -1,0 +1,16 @@
+using ixsator.Models;
+using System.Windows.Controls;
+
+namespace ixsator.Views
+{
+    /// <summary>
+    /// 标题 TitleName 由 MainWindow 填写
+    /// </summary>
+    public partial class AiQuizCon : UserControl
+    {
+        public AiQuizCon(AssistantModel model)
+        {
+            InitializeComponent();
+        }
+    }
+}
