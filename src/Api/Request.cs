@@ -51,7 +51,10 @@ namespace ixsator.Api
         {
             try
             {
-                return await Read(await client.PostAsync(url, Json(param)));
+                using (var response = await client.PostAsync(url, Json(param)))
+                {
+                    return await Read(response);
+                }
             }
             catch (Exception)
             {
@@ -72,7 +75,10 @@ namespace ixsator.Api
                     form.Add(new StringContent(field.Value.ToString()), field.Key);
                 }
                 form.Add(new ByteArrayContent(File.ReadAllBytes(path)), "file", Path.GetFileName(path));
-                return await Read(await client.PostAsync(url, form));
+                using (var response = await client.PostAsync(url, form))
+                {
+                    return await Read(response);
+                }
             }
             catch (Exception)
             {

@@ -68,7 +68,7 @@ namespace ixsator.UserComponent
 
         private void ClickClose(object sender, MouseButtonEventArgs e)
         {
-            (Window.GetWindow(this) as MainWindow).CloseShowUserinfo();
+            (Application.Current.MainWindow as MainWindow).CloseShowUserinfo();
         }
     }
 }

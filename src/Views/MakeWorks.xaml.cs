@@ -21,7 +21,7 @@ namespace ixsator.Views
         private void SelectTemplate(object sender, RoutedEventArgs e)
         {
             var model = (sender as FrameworkElement).DataContext as CreationContentModel;
-            (Window.GetWindow(this) as MainWindow).SelectOneOfAiWriter(model);
+            (Application.Current.MainWindow as MainWindow).SelectOneOfAiWriter(model);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace ixsator.Views
 
         private void ClickSet(object sender, RoutedEventArgs e)
         {
-            (Window.GetWindow(this) as MainWindow).ClickSet();
+            (Application.Current.MainWindow as MainWindow).ClickSet();
         }
     }
 }

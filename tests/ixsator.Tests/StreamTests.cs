@@ -2,10 +2,12 @@ using ixsator.Api;
 using ixsator.Common;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -69,6 +71,54 @@ namespace ixsator.Tests
 
             Assert.Equal(2, pieces.Count);
             Assert.Equal("你好世界", string.Concat(pieces));
+        }
+
+        /// <summary>
+        /// 像界面线程那样，在一个线程上依次执行投递过来的续接
+        /// </summary>
+        class OneThreadContext : SynchronizationContext
+        {
+            readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                queue.Add((d, state));
+            }
+
+            public void Run(Func<Task> start)
+            {
+                SetSynchronizationContext(this);
+                var task = start();
+                task.ContinueWith(_ => queue.CompleteAdding(), TaskScheduler.Default);
+                foreach (var (d, state) in queue.GetConsumingEnumerable())
+                {
+                    d(state);
+                }
+                SetSynchronizationContext(null);
+                task.GetAwaiter().GetResult();
+            }
+        }
+
+        /// <summary>
+        /// CustomizeAiPage 在事件里直接改控件，所以事件要在发起请求的线程上触发
+        /// </summary>
+        [Fact]
+        public void PiecesArriveOnTheCallersThread()
+        {
+            var threads = new List<int>();
+            MyEventHandler handler = _ => threads.Add(Environment.CurrentManagedThreadId);
+            Request.MyEvent1038 += handler;
+            try
+            {
+                new OneThreadContext().Run(() => StreamFrom(200, Encoding.UTF8.GetBytes("第一段"), Encoding.UTF8.GetBytes("第二段")));
+            }
+            finally
+            {
+                Request.MyEvent1038 -= handler;
+            }
+
+            Assert.Equal(2, threads.Count);
+            Assert.All(threads, thread => Assert.Equal(Environment.CurrentManagedThreadId, thread));
         }
 
         [Fact]
