@@ -16,7 +16,10 @@ namespace ixsator.Tests
     [Collection("server")]
     public class RequestApiTests
     {
-        static async Task<List<string>> Stream(JObject body)
+        /// <summary>
+        /// 像 CustomizeAiPage 那样订阅 MyEvent1038，收下每一段
+        /// </summary>
+        internal static async Task<List<string>> Stream(JObject body)
         {
             var pieces = new List<string>();
             MyEventHandler handler = pieces.Add;

@@ -42,23 +42,19 @@ namespace ixsator.Tests
                 context.Response.Close();
             });
 
-            var pieces = new List<string>();
-            MyEventHandler handler = pieces.Add;
             var baseUrl = APP.BaseUrl;
             APP.BaseUrl = $"http://127.0.0.1:{port}/";
-            Request.MyEvent1038 += handler;
             try
             {
-                await RequestApi.MagicChatStream(new JObject { { "conditions", new JArray("中文") }, { "promptId", "71" } });
+                var pieces = await RequestApiTests.Stream(new JObject { { "conditions", new JArray("中文") }, { "promptId", "71" } });
                 await serving;
+                return pieces;
             }
             finally
             {
-                Request.MyEvent1038 -= handler;
                 APP.BaseUrl = baseUrl;
                 listener.Stop();
             }
-            return pieces;
         }
 
         [Fact]
@@ -127,21 +123,16 @@ namespace ixsator.Tests
             var error = await StreamFrom(500, Encoding.UTF8.GetBytes("出错"), Encoding.UTF8.GetBytes("了"));
             Assert.Empty(error);
 
-            var pieces = new List<string>();
-            MyEventHandler handler = pieces.Add;
             var baseUrl = APP.BaseUrl;
             APP.BaseUrl = "http://localhost:1/";
-            Request.MyEvent1038 += handler;
             try
             {
-                await RequestApi.MagicChatStream(new JObject { { "content", "梦见大海" } });
+                Assert.Empty(await RequestApiTests.Stream(new JObject { { "content", "梦见大海" } }));
             }
             finally
             {
-                Request.MyEvent1038 -= handler;
                 APP.BaseUrl = baseUrl;
             }
-            Assert.Empty(pieces);
         }
     }
 }
