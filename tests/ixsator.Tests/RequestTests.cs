@@ -14,14 +14,15 @@ using Xunit;
 namespace ixsator.Tests
 {
     /// <summary>
-    /// MagicChatStream 对着测试自己在 127.0.0.1 上开的服务
+    /// 请求的公共部分，对着测试自己在 127.0.0.1 上开的服务
     /// </summary>
-    public class StreamTests
+    public class RequestTests
     {
         /// <summary>
-        /// 以 status 回答一次请求，回复分两次写出，中间停一下
+        /// 在 127.0.0.1 上开一个只回答一次的服务，BaseUrl 暂时指向它：以 status 回答，
+        /// 回复分两次写出，中间停一下
         /// </summary>
-        static async Task<List<string>> StreamFrom(int status, byte[] first, byte[] rest)
+        static async Task<T> Against<T>(int status, byte[] first, byte[] rest, Func<Task<T>> call)
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -46,15 +47,21 @@ namespace ixsator.Tests
             APP.BaseUrl = $"http://127.0.0.1:{port}/";
             try
             {
-                var pieces = await RequestApiTests.Stream(new JObject { { "conditions", new JArray("中文") }, { "promptId", "71" } });
+                var result = await call();
                 await serving;
-                return pieces;
+                return result;
             }
             finally
             {
                 APP.BaseUrl = baseUrl;
                 listener.Stop();
             }
+        }
+
+        static Task<List<string>> StreamFrom(int status, byte[] first, byte[] rest)
+        {
+            return Against(status, first, rest,
+                () => RequestApiTests.Stream(new JObject { { "conditions", new JArray("中文") }, { "promptId", "71" } }));
         }
 
         [Fact]
@@ -133,6 +140,20 @@ namespace ixsator.Tests
             {
                 APP.BaseUrl = baseUrl;
             }
+        }
+
+        /// <summary>
+        /// App 和 MainWindow 只判断 null：出错的状态码和不是 JSON 的回复都要得到 null
+        /// </summary>
+        [Fact]
+        public async Task ReplyIsNullOnErrorStatusOrBadJson()
+        {
+            var json = Encoding.UTF8.GetBytes("{\"status\":");
+            var rest = Encoding.UTF8.GetBytes("\"0\"}");
+
+            Assert.Null(await Against(500, json, rest, () => RequestApi.SendAdvice(new JObject())));
+            Assert.Null(await Against(200, Encoding.UTF8.GetBytes("<html>"), Encoding.UTF8.GetBytes("</html>"), RequestApi.GetCouponInfo));
+            Assert.NotNull(await Against(200, json, rest, () => RequestApi.GrayControl(null)));
         }
     }
 }
