@@ -21,7 +21,8 @@ namespace ixsator.UserComponent
 
         public void LoadUserInfo()
         {
-            userName.Text = "用户：" + (UserInfo.GetSettingString("userName").Length > 0 ? UserInfo.GetSettingString("userName") : "未登录");
+            var name = UserInfo.GetSettingString("userName");
+            userName.Text = "用户：" + (name.Length > 0 ? name : "未登录");
             vipStatus.Text = UserInfo.GetSettingString("vipstatus") == "1"
                 ? "会员：已开通，到期时间 " + UserInfo.GetSettingString("vipendtime")
                 : "会员：未开通，剩余试用次数 " + APP.Coins;
