@@ -125,7 +125,8 @@ namespace ixsator
             {
                 // Any failure, such as no network, is swallowed and the stored ExternalIp setting
                 // is left as it was. On success the raw response body is stored.
-                string ip = new WebClient().DownloadString("http://api.ipify.org");
+                using WebClient client = new WebClient();
+                string ip = client.DownloadString("http://api.ipify.org");
 
                 UserInfo.UpdateSettingString("ExternalIp", ip);
             }
@@ -177,16 +178,15 @@ namespace ixsator
 
                     if (obj["newversioncode"] != null)
                     {
-                        // The value is expected as "version|flag". The version's dots are removed
-                        // and the digits are compared as one integer against the built-in 1.0.2
-                        // (102). For example, "1.0.3|1" gives 103 > 102 with flag "1", so
-                        // mandatoryUpdate is called. "1.0.3|0" calls upgrade, and "1.0.2|1"
+                        // The value is expected as "version|flag". The version is compared part by
+                        // part against the built-in 1.0.2. For example, "1.0.3|1" gives 1.0.3 > 1.0.2
+                        // with flag "1", so mandatoryUpdate is called. "1.0.3|0" calls upgrade, and "1.0.2|1"
                         // prompts nothing.
                         var newVersionCode = obj["newversioncode"].ToString();
                         var newVersion = newVersionCode.Split("|")[0];
                         var forceUpdate = newVersionCode.Split("|")[1];
-                        int nversion = Int32.Parse(newVersion.Replace(".", ""));
-                        int ncurrent = Int32.Parse("1.0.2".Replace(".", ""));
+                        Version nversion = new Version(newVersion);
+                        Version ncurrent = new Version("1.0.2");
 
                         if (ncurrent < nversion)
                         { // 有新版本

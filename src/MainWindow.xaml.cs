@@ -427,6 +427,13 @@ namespace ixsator
         private void wc_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)//下载完成的回调函数
         {
             showDownloadPropress.Visibility = Visibility.Collapsed;
+            if (e.Error != null || e.Cancelled)
+            {
+                // 下载失败或取消：不进入安装，提示后回到更新弹窗重试
+                MessageBox.Show(e.Error != null ? e.Error.Message : "下载已取消");
+                showMandatoryUpdatePopup.Visibility = Visibility.Visible;
+                return;
+            }
             showDownloadComplete.Visibility = Visibility.Visible;
         }
         private void CloseshowUpgradePopup(object sender, MouseButtonEventArgs e)
@@ -468,7 +475,12 @@ namespace ixsator
                 string filepath = System.IO.Path.Combine(newFilepath, APP.AppName + ".exe");
                 string filepathOld = System.IO.Path.Combine(newFilepath, APP.AppName + ".old");
                 this.Close();
-                File.Move(filepath, filepathOld);
+                // 没有下载好的新文件时不动旧程序，免得程序被改名后无法启动
+                if (!File.Exists(aiwrite_update))
+                {
+                    throw new FileNotFoundException("没有找到更新文件", aiwrite_update);
+                }
+                File.Move(filepath, filepathOld, true);
                 File.Move(aiwrite_update, filepath);
                 Process.Start(filepath);
             }
@@ -524,10 +536,10 @@ namespace ixsator
         {
             if (showMenuList0.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "1")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -553,10 +565,10 @@ namespace ixsator
         {
             if (showMenuList1.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "2")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -582,10 +594,10 @@ namespace ixsator
         {
             if (showMenuList2.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "3")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -611,10 +623,10 @@ namespace ixsator
         {
             if (showMenuList3.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "4")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -640,10 +652,10 @@ namespace ixsator
         {
             if (showMenuList4.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "5")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -669,10 +681,10 @@ namespace ixsator
         {
             if (showMenuList5.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "6")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -698,10 +710,10 @@ namespace ixsator
         {
             if (showMenuList6.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "7")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -727,10 +739,10 @@ namespace ixsator
         {
             if (showMenuList7.Visibility == Visibility.Visible)
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .GroupBy(item => item.type)
                 .Where(g => g.Key == "8")
-                .FirstOrDefault()
+                .SelectMany(g => g)
                 .ToList();
                 if (title != "")
                 {
@@ -1131,7 +1143,7 @@ namespace ixsator
             }
             else
             {
-                var result = JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas"))
+                var result = (JsonConvert.DeserializeObject<ObservableCollection<CreationContentModel>>(UserInfo.GetSettingString("templateDatas")) ?? new ObservableCollection<CreationContentModel>())
                 .Where(a => a.title.Contains(filtMenuList.Text.Trim()))
                 .ToList()
                 .Distinct()

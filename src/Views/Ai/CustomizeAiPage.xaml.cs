@@ -171,20 +171,20 @@ namespace ixsator.Views.Ai
         public void ChooseOneOfMenuList(CreationContentModel templateModel)
         {
 
+            // A reply is still being typed out while isResult is true. In that case a warning is
+            // shown and neither the title, the style nor the panel changes.
+            if (isResult)
+            {
+                HandyControl.Controls.Growl.Warning("创作进行中，请稍后再试");
+                return;
+            }
+
             title = templateModel.title;
             // These match the field initialisers, so a newly chosen template starts from 有说服力 and
             // 中文 for style and language.
             zdyStyle = "有说服力";
             zdyLanugh = "中文";
 
-
-            // A reply is still being typed out while isResult is true. In that case a warning is
-            // shown and no panel changes.
-            if (isResult)
-            {
-                HandyControl.Controls.Growl.Warning("创作进行中，请稍后再试");
-                return;
-            }
 
             // Each branch compares against one literal title. Because the titles are distinct, the
             // order of the branches does not matter, but a title added here needs a matching
@@ -458,11 +458,11 @@ namespace ixsator.Views.Ai
                 // re-run this handler for "350".
                 return;
             }
-            // Digit-only text whose int value is over 1000 is replaced. Digit strings too long for
-            // an int fail TryParse and are left as typed.
+            // Digit-only text whose value is over 1000, including digit strings too long for an
+            // int, is replaced with the limit.
             if (IsExceedsMaxValue(count.Text))
             {
-                count.Text = "3000";
+                count.Text = "1000";
             }
         }
         /// <summary>
@@ -1552,6 +1552,11 @@ namespace ixsator.Views.Ai
                 jsonObj.Add("conditions", jsonArray);
                 jsonObj.Add("promptId", "80");
             }
+            else
+            {
+                // No form template is chosen, so there is nothing to send.
+                return;
+            }
             // Once validation passes, the main window's loading overlay is shown; MyClass_MyEvent
             // hides it when the first chunk arrives.
             _mainWindow._loading.Visibility = Visibility.Visible;
@@ -1657,14 +1662,13 @@ namespace ixsator.Views.Ai
         }
 
         /// <summary>
-        /// True when the text parses as an int greater than 1000: "1001" gives true and "1000"
-        /// gives false. Anything TryParse rejects, including digit strings that overflow an int,
-        /// gives false.
+        /// True when the text is greater than 1000: "1001" gives true and "1000" gives false.
+        /// Anything TryParse rejects, such as digit strings that overflow an int, gives true.
         /// </summary>
         private bool IsExceedsMaxValue(string text)
         {
             int maxValue;
-            return int.TryParse(text, out maxValue) && maxValue > 1000;
+            return !int.TryParse(text, out maxValue) || maxValue > 1000;
         }
 
         /// <summary>
