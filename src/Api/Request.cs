@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace ixsator.Api
 {
-    public delegate void MyEventHandler(string message);
+    public delegate void StreamMessageHandler(string message);
 
     /// <summary>
     /// 与后台通讯的公共部分。每个请求都带上 appId、machineId、userid 和 sid；
@@ -19,7 +19,7 @@ namespace ixsator.Api
         /// <summary>
         /// 流式回复每读到一段触发一次，在调用方的线程上
         /// </summary>
-        public static event MyEventHandler MyEvent1038;
+        public static event StreamMessageHandler StreamMessage;
 
         static readonly HttpClient client = new HttpClient();
 
@@ -87,7 +87,7 @@ namespace ixsator.Api
         }
 
         /// <summary>
-        /// 边读边把回复交给 MyEvent1038。续接在调用方的上下文上，所以界面线程发起时
+        /// 边读边把回复交给 StreamMessage。续接在调用方的上下文上，所以界面线程发起时
         /// 事件也在界面线程触发；一个汉字被拆在两段之间时由 decoder 接上
         /// </summary>
         public static async Task PostStream(string url, JObject param)
@@ -111,7 +111,7 @@ namespace ixsator.Api
                         int count = decoder.GetChars(bytes, 0, n, chars, 0);
                         if (count > 0)
                         {
-                            MyEvent1038?.Invoke(new string(chars, 0, count));
+                            StreamMessage?.Invoke(new string(chars, 0, count));
                         }
                     }
                 }

@@ -34,7 +34,7 @@ namespace ixsator.Api
         }
 
         /// <summary>
-        /// AI写作，回复分段经 Request.MyEvent1038 送达
+        /// AI写作，回复分段经 Request.StreamMessage 送达
         /// </summary>
         public static Task MagicChatStream(JObject param)
         {

@@ -17,20 +17,20 @@ namespace ixsator.Tests
     public class RequestApiTests
     {
         /// <summary>
-        /// 像 CustomizeAiPage 那样订阅 MyEvent1038，收下每一段
+        /// 像 CustomizeAiPage 那样订阅 StreamMessage，收下每一段
         /// </summary>
         internal static async Task<List<string>> Stream(JObject body)
         {
             var pieces = new List<string>();
-            MyEventHandler handler = pieces.Add;
-            Request.MyEvent1038 += handler;
+            StreamMessageHandler handler = pieces.Add;
+            Request.StreamMessage += handler;
             try
             {
                 await RequestApi.MagicChatStream(body);
             }
             finally
             {
-                Request.MyEvent1038 -= handler;
+                Request.StreamMessage -= handler;
             }
             return pieces;
         }

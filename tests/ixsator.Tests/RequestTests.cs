@@ -109,15 +109,15 @@ namespace ixsator.Tests
         public void PiecesArriveOnTheCallersThread()
         {
             var threads = new List<int>();
-            MyEventHandler handler = _ => threads.Add(Environment.CurrentManagedThreadId);
-            Request.MyEvent1038 += handler;
+            StreamMessageHandler handler = _ => threads.Add(Environment.CurrentManagedThreadId);
+            Request.StreamMessage += handler;
             try
             {
                 new OneThreadContext().Run(() => StreamFrom(200, Encoding.UTF8.GetBytes("第一段"), Encoding.UTF8.GetBytes("第二段")));
             }
             finally
             {
-                Request.MyEvent1038 -= handler;
+                Request.StreamMessage -= handler;
             }
 
             Assert.Equal(2, threads.Count);

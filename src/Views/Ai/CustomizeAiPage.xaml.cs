@@ -78,7 +78,7 @@ namespace ixsator.Views.Ai
         string poesy = "讽刺诗";
          /// <summary>
          /// True from the first streamed chunk until the typing timer has shown all of result.
-         /// ChooseOneOfMenuList refuses to switch templates while it is set, and MyClass_MyEvent
+         /// ChooseOneOfMenuList refuses to switch templates while it is set, and Request_StreamMessage
          /// checks it so that only the first chunk of a reply starts a timer.
          /// </summary>
          bool isResult = false;
@@ -94,7 +94,7 @@ namespace ixsator.Views.Ai
             this.DataContext = new CustomizeAiPageViewModel();
             // Every message raised on this event is appended to this instance's result, so the
             // page must already exist before MagicChatStream starts sending.
-            Request.MyEvent1038 += MyClass_MyEvent;
+            Request.StreamMessage += Request_StreamMessage;
         }
 
         /// <summary>
@@ -1557,7 +1557,7 @@ namespace ixsator.Views.Ai
                 // No form template is chosen, so there is nothing to send.
                 return;
             }
-            // Once validation passes, the main window's loading overlay is shown; MyClass_MyEvent
+            // Once validation passes, the main window's loading overlay is shown; Request_StreamMessage
             // hides it when the first chunk arrives.
             _mainWindow._loading.Visibility = Visibility.Visible;
             _mainWindow._loading.TextBox.Text = "正在创作";
@@ -1590,7 +1590,7 @@ namespace ixsator.Views.Ai
         /// on the UI thread; WPF throws InvalidOperationException when a control is accessed from
         /// another thread.
         /// </summary>
-        private void MyClass_MyEvent(string message)
+        private void Request_StreamMessage(string message)
         {
             // Set to Hidden on every chunk; repeating the assignment after the first chunk changes
             // nothing.
