@@ -226,7 +226,7 @@ namespace ixsator
                 APP.WXAppId = "YOUR_WX_APP_ID_A";
                 APP.WXAppKey = "YOUR_WX_APP_KEY_A";
                 APP.KefuImage = "https://assets.example/qrCode/win_xiezuoyu_small.jpg";//客服二维码     
-                APP.SamllImage = "/Assets/Images/applets2.jpg";//小程序的名字所对应的二维码
+                APP.SmallImage = "/Assets/Images/applets2.jpg";//小程序的名字所对应的二维码
                 APP.LogoImage = "/Assets/Images/logo2.jpg";//对应的Logo图片
                 APP.BaseUrl_advertisement = "https://ads.example/bizad/ad/xzyBd/adEvent";
                 APP.BaseUrl_advertisement2 = "https://ads.example/bizad/ad/xzyBd2/adEvent";
@@ -243,7 +243,7 @@ namespace ixsator
                 APP.WXAppId = "YOUR_WX_APP_ID_B";
                 APP.WXAppKey = "YOUR_WX_APP_KEY_B";
                 APP.KefuImage = "https://assets.example/qrCode/win_xiezuo_small.jpg";//客服二维码   
-                APP.SamllImage = "/Assets/Images/applets4.jpg";//小程序的名字所对应的二维码
+                APP.SmallImage = "/Assets/Images/applets4.jpg";//小程序的名字所对应的二维码
                 APP.LogoImage = "/Assets/Images/logo4.jpg";//对应的Logo图片
                 APP.BaseUrl_advertisement = "https://ads.example/bizad/ad/aixzeBd/adEvent";
                 APP.BaseUrl_advertisement2 = "https://ads.example/bizad/ad/xzeBd2/adEvent";
@@ -264,7 +264,7 @@ namespace ixsator
                 APP.WXAppId = "YOUR_WX_APP_ID_C";
                 APP.WXAppKey = "YOUR_WX_APP_KEY_C";
                 APP.KefuImage = "https://assets.example/qrCode/web_xzd_small.jpg";//客服二维码   
-                APP.SamllImage = "/Assets/Images/applets7.png";//小程序的名字所对应的二维码
+                APP.SmallImage = "/Assets/Images/applets7.png";//小程序的名字所对应的二维码
                 APP.LogoImage = "/Assets/Images/logo7.png";//对应的Logo图片
                 APP.BaseUrl_advertisement = "https://ads.example/bizad/ad/aixzeBd/adEvent";
                 APP.BaseUrl_advertisement2 = "https://ads.example/bizad/ad/xzeBd2/adEvent";
@@ -290,7 +290,7 @@ namespace ixsator
                 APP.WXAppId = "YOUR_WX_APP_ID_E";
                 APP.WXAppKey = "YOUR_WX_APP_KEY_E";
                 APP.KefuImage = "https://assets.example/qrCode/win_xiezuoyuan_small.jpg";//客服二维码  
-                APP.SamllImage = "/Assets/Images/applets3.png";//小程序的名字所对应的二维码
+                APP.SmallImage = "/Assets/Images/applets3.png";//小程序的名字所对应的二维码
                 APP.LogoImage = "/Assets/Images/logo3.png";//对应的Logo图片
                 APP.CompanyName = "brarelio";
                 APP.Sha1 = "YOUR_SHA1_KEY_E";//Sha1编码

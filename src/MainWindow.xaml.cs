@@ -92,17 +92,17 @@ namespace ixsator
             if (APP.Coupon != "" && UserInfo.GetSettingString("vipstatus") != "1")
             {
                 coupoBtn.Visibility = Visibility.Visible;
-                vipView.payPaupoFlase.Visibility = Visibility.Collapsed;
-                vipView.payPaupoTrue.Visibility = Visibility.Visible;
+                vipView.payPopupFalse.Visibility = Visibility.Collapsed;
+                vipView.payPopupTrue.Visibility = Visibility.Visible;
                 vipView.coupoIcon.Visibility = Visibility.Visible;
                 vipView.coupoPrice.Text = Tools.GetInt(APP.Coupon).ToString();
             }
             else
             {
                 coupoBtn.Visibility = Visibility.Collapsed;
-                vipView.payPaupoFlase.Visibility = Visibility.Visible;
+                vipView.payPopupFalse.Visibility = Visibility.Visible;
                 vipView.coupoIcon.Visibility = Visibility.Collapsed;
-                vipView.payPaupoTrue.Visibility = Visibility.Collapsed;
+                vipView.payPopupTrue.Visibility = Visibility.Collapsed;
             }
             ShowStatus();
 
@@ -217,7 +217,7 @@ namespace ixsator
         {
             if (UserInfo.GetSettingString("userid").Length > 0)
             {
-                showChooseUserInfoPopop.IsOpen = true;
+                showChooseUserInfoPopup.IsOpen = true;
             }
             else
             {
@@ -273,21 +273,21 @@ namespace ixsator
         }
         private void ShowUserInfo1(object sender, RoutedEventArgs e)
         {
-            showChooseUserInfoPopop.IsOpen = false;
+            showChooseUserInfoPopup.IsOpen = false;
             ShowUserInfo(null, null);
             userInfo.initUserInfo();
             userInfo.RadioButton1_Checked(null, null);
         }
         private void ShowUserInfo2(object sender, RoutedEventArgs e)
         {
-            showChooseUserInfoPopop.IsOpen = false;
+            showChooseUserInfoPopup.IsOpen = false;
             ShowUserInfo(null, null);
             userInfo.initUserInfo();
             userInfo.RadioButton2_Checked(null, null);
         }
         private void ShowUserInfo3(object sender, RoutedEventArgs e)
         {
-            showChooseUserInfoPopop.IsOpen = false;
+            showChooseUserInfoPopup.IsOpen = false;
             ShowUserInfo(null, null);
             userInfo.initUserInfo();
             userInfo.RadioButton4_Checked(null, null);
@@ -312,7 +312,7 @@ namespace ixsator
             UserInfo.UpdateSettingString("userImage", "");
             UserInfo.UpdateSettingString("telephone", "");
             UserInfo.UpdateSettingString("sid","");
-            showChooseUserInfoPopop.IsOpen = false;
+            showChooseUserInfoPopup.IsOpen = false;
             userImage.Source = new BitmapImage(new Uri("../Assets/images/avatar.png", UriKind.Relative));
             userName.Text = "登录/注册";
             showCover.Visibility = Visibility.Collapsed;
@@ -333,7 +333,7 @@ namespace ixsator
         {
             showUpgradePopup.Visibility = Visibility.Collapsed;
             showMandatoryUpdatePopup.Visibility = Visibility.Collapsed;
-            showDownloadPropress.Visibility = Visibility.Visible;
+            showDownloadProgress.Visibility = Visibility.Visible;
             var url = string.Empty;
             if ("0" == APP.DifferentMarket)
             {
@@ -426,7 +426,7 @@ namespace ixsator
         }
         private void wc_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)//下载完成的回调函数
         {
-            showDownloadPropress.Visibility = Visibility.Collapsed;
+            showDownloadProgress.Visibility = Visibility.Collapsed;
             if (e.Error != null || e.Cancelled)
             {
                 // 下载失败或取消：不进入安装，提示后回到更新弹窗重试
@@ -492,7 +492,7 @@ namespace ixsator
         }
         private void ShowAppletPopup(object sender, MouseEventArgs e)
         {
-            SamllImage.Source = new BitmapImage(new Uri(APP.SamllImage,UriKind.Relative));
+            SmallImage.Source = new BitmapImage(new Uri(APP.SmallImage,UriKind.Relative));
             showAppletPopup.IsOpen = false;
             showAppletPopup.IsOpen = true;
         }
@@ -1187,13 +1187,13 @@ namespace ixsator
             CreateButton.IsEnabled = true;
             reportPopup.Visibility = Visibility.Collapsed;
         }
-        private void ChooseImprotCopywritingOfImage(object sender, MouseButtonEventArgs e)
+        private void ChooseImportCopywritingOfImage(object sender, MouseButtonEventArgs e)
         {
             var imagepath = Tools.UploadImage();
             if (!string.IsNullOrEmpty(imagepath))
             {
-                improtCopywritingOfImage_result.Visibility = Visibility.Collapsed;
-                improtCopywritingOfImage_result2.Visibility = Visibility.Visible;
+                importCopywritingOfImage_result.Visibility = Visibility.Collapsed;
+                importCopywritingOfImage_result2.Visibility = Visibility.Visible;
                 imageUrl = imagepath;
                 ImageUpload.Source = new BitmapImage(new Uri(imageUrl));
             }

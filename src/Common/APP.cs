@@ -13,7 +13,7 @@ namespace ixsator.Common
         public static string WXAppId = "YOUR_WX_APP_ID";
         public static string WXAppKey = "YOUR_WX_APP_KEY";
         public static string KefuImage = "https://assets.example/qrCode/win_aiwrite_small.jpg";//客服二维码
-        public static string SamllImage = "/Assets/Images/applets1.png";//小程序的名字所对应的二维码
+        public static string SmallImage = "/Assets/Images/applets1.png";//小程序的名字所对应的二维码
         public static string LogoImage = "/Assets/Images/logo1.png";//对应的Logo图片
         public static string BaseUrl = UserInfo.GetSettingString("BaseUrl");
         public static string BaseUrl_advertisement = BaseUrl + "bizad/ad/aiwBd/adEvent";

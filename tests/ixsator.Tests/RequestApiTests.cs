@@ -36,7 +36,7 @@ namespace ixsator.Tests
         }
 
         [Fact]
-        public async Task StratMakeBodyStreamsInPiecesThatJoinToTheReply()
+        public async Task StartMakeBodyStreamsInPiecesThatJoinToTheReply()
         {
             var body = JObject.Parse("{\"conditions\":[\"有说服力\",\"写一段关于春天的话\"],\"promptId\":\"56\"}");
 

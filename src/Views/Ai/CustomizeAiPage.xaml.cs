@@ -3,7 +3,7 @@
  * ChooseOneOfMenuList, which records its title and shows the matching input panel, or opens a
  * separate Creation window for titles it has no panel for. Radio-button handlers copy the chosen
  * style, language and other options into fields. ClickInput checks login and credit state, then
- * StratMake validates the visible fields, packs them into a JSON body with a promptId and awaits
+ * StartMake validates the visible fields, packs them into a JSON body with a promptId and awaits
  * the streaming request. Streamed chunks arrive through the event handler subscribed in the
  * constructor and are appended to result; a 40 ms DispatcherTimer then types them into outputText
  * one character at a time, so isResult, result, currentIndex and timer are state shared by all
@@ -40,7 +40,7 @@ namespace ixsator.Views.Ai
         MainWindow _mainWindow = Application.Current.Windows.Cast<Window>().FirstOrDefault(window => window is MainWindow) as MainWindow;
 
         /// <summary>
-        /// Template title last passed to ChooseOneOfMenuList. StratMake compares it by exact string
+        /// Template title last passed to ChooseOneOfMenuList. StartMake compares it by exact string
         /// equality against the same literals, so both lists must match character for character,
         /// including full-width brackets and curly quotes. It is empty until a template is chosen.
         /// </summary>
@@ -55,7 +55,7 @@ namespace ixsator.Views.Ai
         /// language field; the report, cuisine, content-type and poem fields keep whatever was last
         /// clicked.
         /// </summary>
-        string zdyLanugh = "中文";
+        string zdyLanguage = "中文";
         /// <summary>
         /// 日报/周报/月报
         /// </summary>
@@ -67,7 +67,7 @@ namespace ixsator.Views.Ai
         /// <summary>
         /// 文案
         /// </summary>
-        string xmtConteng = "";
+        string xmtContent = "";
         /// <summary>
         /// 私房菜
         /// </summary>
@@ -99,7 +99,7 @@ namespace ixsator.Views.Ai
 
         /// <summary>
         /// Shared by every panel's style group. The clicked button's Content is the StyleList item
-        /// it was bound to, and that string is stored for StratMake to place in the conditions
+        /// it was bound to, and that string is stored for StartMake to place in the conditions
         /// array.
         /// </summary>
         private void Style_click(object sender, RoutedEventArgs e)
@@ -119,7 +119,7 @@ namespace ixsator.Views.Ai
             zhongcao = (string)radioButton.Content;
         }
         /// <summary>
-        /// Report type from the report panel; StratMake sends it as the first condition, ahead of
+        /// Report type from the report panel; StartMake sends it as the first condition, ahead of
         /// the work content, for promptId 38.
         /// </summary>
         private void Zhoubao_click(object sender, RoutedEventArgs e)
@@ -130,15 +130,15 @@ namespace ixsator.Views.Ai
 
         /// <summary>
         /// Shared by the language groups; the stored value is read by the full-text, speech and
-        /// new-media branches of StratMake.
+        /// new-media branches of StartMake.
         /// </summary>
         private void Lau_click(object sender, RoutedEventArgs e)
         {
             RadioButton radioButton = (RadioButton)sender;
-            zdyLanugh = (string)radioButton.Content;
+            zdyLanguage = (string)radioButton.Content;
         }
         /// <summary>
-        /// Cuisine from the chef panel; StratMake sends it first, ahead of the two text fields, for
+        /// Cuisine from the chef panel; StartMake sends it first, ahead of the two text fields, for
         /// promptId 75.
         /// </summary>
         private void Cuisines_click(object sender, RoutedEventArgs e)
@@ -153,7 +153,7 @@ namespace ixsator.Views.Ai
         private void Xmt_content_click(object sender, RoutedEventArgs e)
         {
             RadioButton radioButton = (RadioButton)sender;
-            xmtConteng = (string)radioButton.Content;
+            xmtContent = (string)radioButton.Content;
         }
         /// <summary>
         /// Poem style; it is sent before the two typed fields in the modern-poem branch.
@@ -183,12 +183,12 @@ namespace ixsator.Views.Ai
             // These match the field initialisers, so a newly chosen template starts from 有说服力 and
             // 中文 for style and language.
             zdyStyle = "有说服力";
-            zdyLanugh = "中文";
+            zdyLanguage = "中文";
 
 
             // Each branch compares against one literal title. Because the titles are distinct, the
             // order of the branches does not matter, but a title added here needs a matching
-            // branch in StratMake with exactly the same text.
+            // branch in StartMake with exactly the same text.
             if (templateModel.title == "智能写作")
             {
                 零_零.Visibility = Visibility.Visible;
@@ -468,7 +468,7 @@ namespace ixsator.Views.Ai
         /// <summary>
         /// Decides what a click on the create button does. With no stored user id the user is sent
         /// to login, a non-member needs a coin balance other than "0", and a member goes straight
-        /// to StratMake. Exactly one of these paths runs per click.
+        /// to StartMake. Exactly one of these paths runs per click.
         /// </summary>
         private void ClickInput(object sender, RoutedEventArgs e)
         {
@@ -489,7 +489,7 @@ namespace ixsator.Views.Ai
                 // is deducted anywhere in this class.
                 if (APP.Coins != "0")
                 {
-                    StratMake();
+                    StartMake();
                 }
                 else
                 {
@@ -502,7 +502,7 @@ namespace ixsator.Views.Ai
             }
 
             // Members skip the coin check entirely.
-            StratMake();
+            StartMake();
 
 
         }
@@ -512,7 +512,7 @@ namespace ixsator.Views.Ai
         /// validation resets and sends nothing. Otherwise the branch fills conditions, a positional
         /// array whose order is exactly the order of the Add calls, and adds a promptId string.
         /// </summary>
-        private async void StratMake()
+        private async void StartMake()
         {
             // jsonObj becomes the request body. jsonArray is attached under conditions only by the
             // branches that use it.
@@ -579,7 +579,7 @@ namespace ixsator.Views.Ai
                 // The sent order differs from the screen order: language, style, keywords
                 // (Quanwen3), title, outline, content. Keep this order if the fields are
                 // rearranged on screen.
-                jsonArray.Add(zdyLanugh);
+                jsonArray.Add(zdyLanguage);
                 jsonArray.Add(zdyStyle);
 
                 jsonArray.Add(Quanwen3.Text);
@@ -736,7 +736,7 @@ namespace ixsator.Views.Ai
                 }
                 // Sent as language, then content (Fayan2), then occasion (Fayan1), which reverses
                 // the two boxes on screen.
-                jsonArray.Add(zdyLanugh);
+                jsonArray.Add(zdyLanguage);
                 jsonArray.Add(Fayan2.Text);
                 jsonArray.Add(Fayan1.Text);
 
@@ -843,8 +843,8 @@ namespace ixsator.Views.Ai
                 // so the untouched default sends "350".
                 jsonArray.Add(count.Text);  
                 jsonArray.Add(Xinmeiti.Text);
-                jsonArray.Add(zdyLanugh);
-                jsonArray.Add(xmtConteng);
+                jsonArray.Add(zdyLanguage);
+                jsonArray.Add(xmtContent);
 
                 jsonObj.Add("conditions", jsonArray);
                 jsonObj.Add("promptId", "78");
@@ -1600,7 +1600,7 @@ namespace ixsator.Views.Ai
             // which the running timer keeps consuming.
             if (!isResult)
             {
-                StartAnmiton();
+                StartAnimation();
                 isResult = true;
             }
            
@@ -1611,7 +1611,7 @@ namespace ixsator.Views.Ai
       /// </summary>
       int currentIndex = 0;
         /// <summary>
-        /// Replaced with a new instance each time StartAnmiton runs.
+        /// Replaced with a new instance each time StartAnimation runs.
         /// </summary>
         DispatcherTimer timer;
         /// <summary>
@@ -1620,7 +1620,7 @@ namespace ixsator.Views.Ai
         /// first chunk. DispatcherTimer ticks on the UI thread, so Timer_Tick can update outputText
         /// directly.
         /// </summary>
-        private void StartAnmiton()
+        private void StartAnimation()
         {
 
             timer = new DispatcherTimer();
