@@ -32,8 +32,6 @@ namespace ixsator
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
-            var strPath = System.Environment.CurrentDirectory;
-
             GetMachineId();
 
             GetControl();

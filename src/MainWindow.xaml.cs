@@ -420,8 +420,8 @@ namespace ixsator
         private void wc_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)//下载进度回调函数
         {
             proBarDownLoad.Minimum = 0;
-            proBarDownLoad.Maximum = (int)e.TotalBytesToReceive;
-            proBarDownLoad.Value = (int)e.BytesReceived;
+            proBarDownLoad.Maximum = e.TotalBytesToReceive;
+            proBarDownLoad.Value = e.BytesReceived;
             lblPercent.Text = e.ProgressPercentage.ToString() + "%";
         }
         private void wc_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)//下载完成的回调函数
